@@ -50,8 +50,9 @@ public class circusinfo : MonoBehaviour
 		Debug.Log(query.text);
 
 		// The server text must hold six '+'-separated parts in the fixed order elephant, monkey,
-		// goat, rabbit, bear, horse; fewer than six parts throws on the missing index.
+		// goat, rabbit, bear, horse; with fewer than six parts, the cached texts stay unchanged.
 		string[] split = query.text.Split(new char[] { '+' });
+		if (split.Length < 6) yield break;
 
 		PlayerPrefs.SetString("ele", split[0].Trim());
 		PlayerPrefs.SetString("monkey", split[1].Trim());
