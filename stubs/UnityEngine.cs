@@ -204,8 +204,8 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const double FrameTime = 0.125;
-        public static double time { get; private set; }
+        const double FrameTime = 0.125;
+        static double time;
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<(IEnumerator routine, double resumeAt)> coroutines = new List<(IEnumerator, double)>();
 
