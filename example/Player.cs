@@ -47,14 +47,14 @@ public class Player
 
         // Scene settings: the activation addresses point at the server stand-in that http_proxy names.
         // The login scene is not part of this code; the account starts as one that bought no pack.
-        var account = scripts["AccountSystem"];
+        var account = (AccountSystem)scripts["AccountSystem"];
         var server = Environment.GetEnvironmentVariable("http_proxy")?.TrimEnd('/');
         foreach (var pack in new[] { "avenger", "circus", "deepsea", "dino", "safari", "vehicle", "summer" })
         {
             typeof(AccountSystem).GetField(pack + "url").SetValue(account, server + "/activate/" + pack);
             PlayerPrefs.SetString(pack, "0");
         }
-        ((AccountSystem)account).securePassword = "example";
+        account.securePassword = "example";
         // The account screen starts closed, over the menu.
         ((Canvas)objects["AccountSystem.AccountCanvas"]).enabled = false;
         Engine.Frame();
