@@ -32,10 +32,10 @@ public class animalinfo : MonoBehaviour {
     }
 	
 	public void refresh(){
-		StartCoroutine (Query_Account ());
+		StartCoroutine (Query_Content ());
 	}
 	
-	IEnumerator Query_Account(){
+	IEnumerator Query_Content(){
 		
 		WWW query = new WWW("http://content.example/fictionworldadmin/safari.txt");
 		yield return query;

@@ -39,10 +39,10 @@ public class circusinfo : MonoBehaviour
 
 	public void refresh()
 	{
-		StartCoroutine(Query_Account());
+		StartCoroutine(Query_Content());
 	}
 
-	IEnumerator Query_Account()
+	IEnumerator Query_Content()
 	{
 
 		WWW query = new WWW("http://content.example/fictionworldadmin/circus.txt");
