@@ -282,11 +282,11 @@ public class AccountSystem : MonoBehaviour
     IEnumerator avengerunlock()
     {
 
-        string atv = avengerurl + "?id=" + userID + "&code=" + WWW.EscapeURL(avengercode.text) + "&secureid=" + securePassword;
-        WWW queryanimal = new WWW(atv);
-        yield return queryanimal;
+        string activationurl = avengerurl + "?id=" + userID + "&code=" + WWW.EscapeURL(avengercode.text) + "&secureid=" + securePassword;
+        WWW query = new WWW(activationurl);
+        yield return query;
         Debug.Log(avengerurl);
-        if (queryanimal.text.Trim() == "1")
+        if (query.text.Trim() == "1")
         {
             Debug.Log("sucess");
             PlayerPrefs.SetInt("avenger", 1);
@@ -315,11 +315,11 @@ public class AccountSystem : MonoBehaviour
     IEnumerator circusunlock()
     {
 
-        string atv = circusurl + "?id=" + userID + "&code=" + WWW.EscapeURL(circuscode.text) + "&secureid=" + securePassword;
-        WWW queryanimal = new WWW(atv);
-        yield return queryanimal;
+        string activationurl = circusurl + "?id=" + userID + "&code=" + WWW.EscapeURL(circuscode.text) + "&secureid=" + securePassword;
+        WWW query = new WWW(activationurl);
+        yield return query;
         Debug.Log(circusurl);
-        if (queryanimal.text.Trim() == "1")
+        if (query.text.Trim() == "1")
         {
             Debug.Log("sucess");
             PlayerPrefs.SetInt("circus", 1);
@@ -347,11 +347,11 @@ public class AccountSystem : MonoBehaviour
     IEnumerator deepseaunlock()
     {
 
-        string atv = deepseaurl + "?id=" + userID + "&code=" + WWW.EscapeURL(deepseacode.text) + "&secureid=" + securePassword;
-        WWW queryanimal = new WWW(atv);
-        yield return queryanimal;
+        string activationurl = deepseaurl + "?id=" + userID + "&code=" + WWW.EscapeURL(deepseacode.text) + "&secureid=" + securePassword;
+        WWW query = new WWW(activationurl);
+        yield return query;
         Debug.Log(deepseaurl);
-        if (queryanimal.text.Trim() == "1")
+        if (query.text.Trim() == "1")
         {
             Debug.Log("sucess");
             PlayerPrefs.SetInt("deepsea", 1);
@@ -377,11 +377,11 @@ public class AccountSystem : MonoBehaviour
     IEnumerator dinounlock()
     {
 
-        string atv = dinourl + "?id=" + userID + "&code=" + WWW.EscapeURL(dinocode.text) + "&secureid=" + securePassword;
-        WWW queryanimal = new WWW(atv);
-        yield return queryanimal;
+        string activationurl = dinourl + "?id=" + userID + "&code=" + WWW.EscapeURL(dinocode.text) + "&secureid=" + securePassword;
+        WWW query = new WWW(activationurl);
+        yield return query;
         Debug.Log(dinourl);
-        if (queryanimal.text.Trim() == "1")
+        if (query.text.Trim() == "1")
         {
             Debug.Log("sucess");
             PlayerPrefs.SetInt("dino", 1);
@@ -407,11 +407,11 @@ public class AccountSystem : MonoBehaviour
     IEnumerator safariunlock()
     {
 
-        string atv = safariurl + "?id=" + userID + "&code=" + WWW.EscapeURL(safaricode.text) + "&secureid=" + securePassword;
-        WWW queryanimal = new WWW(atv);
-        yield return queryanimal;
+        string activationurl = safariurl + "?id=" + userID + "&code=" + WWW.EscapeURL(safaricode.text) + "&secureid=" + securePassword;
+        WWW query = new WWW(activationurl);
+        yield return query;
         Debug.Log(safariurl);
-        if (queryanimal.text.Trim() == "1")
+        if (query.text.Trim() == "1")
         {
             Debug.Log("sucess");
             PlayerPrefs.SetInt("safari", 1);
@@ -437,11 +437,11 @@ public class AccountSystem : MonoBehaviour
     IEnumerator vehicleunlock()
     {
 
-        string atv = vehicleurl + "?id=" + userID + "&code=" + WWW.EscapeURL(vehiclecode.text) + "&secureid=" + securePassword;
-        WWW queryanimal = new WWW(atv);
-        yield return queryanimal;
+        string activationurl = vehicleurl + "?id=" + userID + "&code=" + WWW.EscapeURL(vehiclecode.text) + "&secureid=" + securePassword;
+        WWW query = new WWW(activationurl);
+        yield return query;
         Debug.Log(vehicleurl);
-        if (queryanimal.text.Trim() == "1")
+        if (query.text.Trim() == "1")
         {
             Debug.Log("sucess");
             PlayerPrefs.SetInt("vehicle", 1);
@@ -467,11 +467,11 @@ public class AccountSystem : MonoBehaviour
     IEnumerator summerunlock()
     {
 
-        string atv = summerurl + "?id=" + userID + "&code=" + WWW.EscapeURL(summercode.text) + "&secureid=" + securePassword;
-        WWW queryanimal = new WWW(atv);
-        yield return queryanimal;
+        string activationurl = summerurl + "?id=" + userID + "&code=" + WWW.EscapeURL(summercode.text) + "&secureid=" + securePassword;
+        WWW query = new WWW(activationurl);
+        yield return query;
         Debug.Log(summerurl);
-        if (queryanimal.text.Trim() == "1")
+        if (query.text.Trim() == "1")
         {
             Debug.Log("sucess");
             PlayerPrefs.SetInt("summer", 1);
