@@ -51,7 +51,7 @@ public class circusinfo : MonoBehaviour
 
 		// The server text must hold six '+'-separated parts in the fixed order elephant, monkey,
 		// goat, rabbit, bear, horse; with fewer than six parts, the cached texts stay unchanged.
-		string[] split = query.text.Split(new char[] { '+' });
+		string[] split = query.text.Split('+');
 		if (split.Length < 6) yield break;
 
 		PlayerPrefs.SetString("ele", split[0].Trim());
